@@ -1,0 +1,17 @@
+using UnityEngine;
+
+[System.Serializable]
+public class zipTriggerScript : MonoBehaviour
+{
+public playerscript ps;
+
+	public void Start ()
+	{
+	ps = transform.parent.GetComponent(typeof(playerscript)) as playerscript;
+	}
+	
+	public void Update ()
+	{
+	
+	}
+}
