@@ -1,0 +1,93 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class JobTests
+{
+	playerscript player;
+	StringWriter screen = new StringWriter();
+
+	public JobTests ()
+	{
+		Application.LoadLevel("test");
+		Console.SetOut(screen);
+		Input.held.Clear();
+		Time.deltaTime = 0.25f;
+		playerscript.sunbeamCounter = 0;
+		player = Make<playerscript>("player");
+		player.gameObject.AddComponent<Rigidbody2D>();
+		foreach (var field in typeof(playerscript).GetFields())
+		{
+			if (field.FieldType == typeof(Sprite))
+				field.SetValue(player, new Sprite { name = field.Name });
+			else if (field.FieldType == typeof(AudioClip))
+				field.SetValue(player, new AudioClip { name = field.Name });
+		}
+	}
+
+	static T Make<T> (string name, string tag = null, float x = 0) where T : Component, new()
+	{
+		var gameObject = new GameObject(name) { tag = tag };
+		gameObject.transform.position = new Vector2(x, 0);
+		gameObject.AddComponent<SpriteRenderer>();
+		return gameObject.AddComponent<T>();
+	}
+
+	void Press (KeyCode key)
+	{
+		Input.held.Add(key);
+		Input.pressed.Add(key);
+		player.Update();
+		Input.pressed.Clear();
+	}
+
+	void Release (KeyCode key)
+	{
+		Input.held.Remove(key);
+		Input.released.Add(key);
+		player.Update();
+		Input.released.Clear();
+	}
+
+	Sprite Sprite () => player.GetComponent<SpriteRenderer>().sprite;
+
+	static Collision2D Contact (GameObject other, float normalY) => new Collision2D { gameObject = other, contacts = new[] { new ContactPoint2D { normal = new Vector2(0, normalY) } } };
+
+	[Fact]
+	public void WalksTurnsAndStopsWhileHiding ()
+	{
+		Input.held.Add(KeyCode.RightArrow);
+		player.Update();
+		player.Update();
+		Assert.Equal((5f, -1f), (player.transform.position.x, player.transform.localScale.x));
+		Input.held.Clear();
+		Input.held.Add(KeyCode.LeftArrow);
+		player.Update();
+		Assert.Equal((2.5f, 1f), (player.transform.position.x, player.transform.localScale.x));
+		Input.held.Clear();
+		Press(KeyCode.E);
+		Press(KeyCode.S);
+		Input.held.Add(KeyCode.LeftArrow);
+		player.Update();
+		Assert.Equal(2.5f, player.transform.position.x);
+	}
+
+	[Fact]
+	public void JumpsOnlyWhenGroundedAndNotOnWater ()
+	{
+		var body = player.GetComponent<Rigidbody2D>();
+		var ground = Contact(new GameObject("ground"), 1);
+		Input.held.Add(KeyCode.UpArrow);
+		player.Update();
+		Assert.Equal(0, body.velocity.y);
+		player.OnCollisionStay2D(ground);
+		player.onWater = true;
+		player.Update();
+		Assert.Equal(0, body.velocity.y);
+		player.OnCollisionStay2D(ground);
+		player.onWater = false;
+		player.Update();
+		Assert.Equal(20, body.velocity.y);
+	}
+}
