@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -74,20 +75,48 @@ public class JobTests
 	}
 
 	[Fact]
-	public void JumpsOnlyWhenGroundedAndNotOnWater ()
+	public void JumpsOnlyWhenGrounded ()
 	{
 		var body = player.GetComponent<Rigidbody2D>();
-		var ground = Contact(new GameObject("ground"), 1);
 		Input.held.Add(KeyCode.UpArrow);
 		player.Update();
 		Assert.Equal(0, body.velocity.y);
-		player.OnCollisionStay2D(ground);
-		player.onWater = true;
-		player.Update();
-		Assert.Equal(0, body.velocity.y);
-		player.OnCollisionStay2D(ground);
-		player.onWater = false;
+		player.OnCollisionStay2D(Contact(new GameObject("ground"), 1));
 		player.Update();
 		Assert.Equal(20, body.velocity.y);
+	}
+
+	[Fact]
+	public void FloatsOnWaterIgnoringActionsAndJump ()
+	{
+		var water = Make<Collider2D>("water", "Water");
+		Press(KeyCode.E);
+		player.OnTriggerEnter2D(water);
+		Assert.Same(player.onWaterSprite, Sprite());
+		Input.held.Add(KeyCode.UpArrow);
+		player.OnCollisionStay2D(Contact(new GameObject("ground"), 1));
+		Press(KeyCode.E);
+		Assert.True(player.umbrellaOpen);
+		Assert.Equal(0, player.GetComponent<Rigidbody2D>().velocity.y);
+		player.OnTriggerExit2D(water);
+		Assert.Same(player.openNeutralSprite, Sprite());
+		Assert.False(player.onWater);
+	}
+
+	[Fact]
+	public void WaterRespawnsAtTheNearestPointOrStaysWithoutPoints ()
+	{
+		var water = Make<Collider2D>("water", "Water");
+		player.respawnPoints = new GameObject[0];
+		player.transform.position = new Vector2(19, 0);
+		player.OnTriggerEnter2D(water);
+		Assert.Equal(19, player.transform.position.x);
+		player.respawnPoints = new[] { 0, 10, 20 }.Select(x => Make<Transform>("respawn", null, x).gameObject).ToArray();
+		player.OnTriggerEnter2D(water);
+		Assert.Equal(20, player.transform.position.x);
+		player.transform.position = new Vector2(4, 0);
+		player.OnTriggerEnter2D(water);
+		Assert.Equal(0, player.transform.position.x);
+		Assert.Contains("plays splash", screen.ToString());
 	}
 }

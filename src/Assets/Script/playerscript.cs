@@ -392,7 +392,7 @@ public Sprite sunbeam;
 		var nearestPos = respawnPoints[0].transform.position;
 		for(var i = 1; i < respawnPoints.Length; i++)
 		{
-			if(respawnPoints[i].transform.position.x - gameObject.transform.position.x - (nearestPos.x - gameObject.transform.position.x) < 1)
+			if(Mathf.Abs(respawnPoints[i].transform.position.x - gameObject.transform.position.x) < Mathf.Abs(nearestPos.x - gameObject.transform.position.x))
 				nearestPos = respawnPoints[i].transform.position;
 		}
 		
