@@ -47,9 +47,7 @@ namespace UnityEngine
 			return component;
 		}
 
-		public Component GetComponent (Type type) => components.Find(type.IsInstanceOfType);
-
-		public T GetComponent<T> () where T : Component => (T)GetComponent(typeof(T));
+		public T GetComponent<T> () where T : Component => (T)components.Find(component => component is T);
 
 		public void BroadcastMessage (string methodName) => BroadcastMessage(methodName, null);
 
@@ -71,8 +69,6 @@ namespace UnityEngine
 		public Transform transform => gameObject.transform;
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
 		public string tag => gameObject.tag;
-
-		public Component GetComponent (Type type) => gameObject.GetComponent(type);
 
 		public T GetComponent<T> () where T : Component => gameObject.GetComponent<T>();
 	}

@@ -57,7 +57,7 @@ public Sprite sunbeam;
 			{
 				this.onWater = true;
 			
-				(this.gameObject.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = onWaterSprite;
+				GetComponent<SpriteRenderer>().sprite = onWaterSprite;
 			
 			
 			
@@ -131,9 +131,9 @@ public Sprite sunbeam;
 			onWater = false;
 			
 			if(umbrellaOpen)
-				(this.gameObject.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = openNeutralSprite;
+				GetComponent<SpriteRenderer>().sprite = openNeutralSprite;
 			else
-				(this.gameObject.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = closedNeutralSprite;
+				GetComponent<SpriteRenderer>().sprite = closedNeutralSprite;
 		}else if(trig.tag == "Updraft")
 		{
 		
@@ -239,26 +239,26 @@ public Sprite sunbeam;
 				{
 					AudioSource.PlayClipAtPoint(umbClosed, transform.position);					
 
-					(this.gameObject.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = closedForwardSprite;
+					GetComponent<SpriteRenderer>().sprite = closedForwardSprite;
 				}
 
 				else if(isPoking)
 				{
 					AudioSource.PlayClipAtPoint(umbOpened, transform.position);					
 
-					(this.gameObject.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = openForwardSprite;
+					GetComponent<SpriteRenderer>().sprite = openForwardSprite;
 				}
 				else if(umbrellaOpen)
 				{
 					AudioSource.PlayClipAtPoint(umbClosed, transform.position);
 				
-					(this.gameObject.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = closedNeutralSprite;
+					GetComponent<SpriteRenderer>().sprite = closedNeutralSprite;
 				}
 				else
 				{
 					AudioSource.PlayClipAtPoint(umbOpened, transform.position);					
 
-					(this.gameObject.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = openNeutralSprite;
+					GetComponent<SpriteRenderer>().sprite = openNeutralSprite;
 				}
 
 			var wasPoking = isPoking;
@@ -273,19 +273,19 @@ public Sprite sunbeam;
 			if(umbrellaOpen)
 			{
 				isHiding = true;
-				(this.gameObject.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = openUpSprite;
+				GetComponent<SpriteRenderer>().sprite = openUpSprite;
 			}
 			else
 			{
 				isPoking = true;
-				(this.gameObject.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = closedUpSprite;
+				GetComponent<SpriteRenderer>().sprite = closedUpSprite;
 			}
 		}
 		
 		if(Input.GetKeyDown(KeyCode.S) && umbrellaOpen)
 		{
 			isHiding = true;
-			(this.gameObject.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = hideSprite;
+			GetComponent<SpriteRenderer>().sprite = hideSprite;
 		}
 		
 		if(Input.GetKeyDown(KeyCode.A) || Input.GetKeyDown(KeyCode.D))
@@ -293,12 +293,12 @@ public Sprite sunbeam;
 			if(umbrellaOpen)
 			{
 				isShielding = true;
-				(this.gameObject.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = openForwardSprite;
+				GetComponent<SpriteRenderer>().sprite = openForwardSprite;
 			}
 			else
 			{
 				isPoking = true;
-				(this.gameObject.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = closedForwardSprite;
+				GetComponent<SpriteRenderer>().sprite = closedForwardSprite;
 			}
 			
 			if((Input.GetKeyDown(KeyCode.A) && !direction) || (!Input.GetKeyDown(KeyCode.A) && direction))
@@ -327,12 +327,12 @@ public Sprite sunbeam;
 			else if(isPoking)
 			{
 				isPoking = false;
-				(this.gameObject.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = closedNeutralSprite;
+				GetComponent<SpriteRenderer>().sprite = closedNeutralSprite;
 			}
 			else if(isShielding)
 			{
 				isShielding = false;
-				(this.gameObject.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = openNeutralSprite;
+				GetComponent<SpriteRenderer>().sprite = openNeutralSprite;
 			}
 		}
 		if(Input.GetKeyUp(KeyCode.D))
@@ -351,12 +351,12 @@ public Sprite sunbeam;
 			else if(isPoking)
 			{
 				isPoking = false;
-				(this.gameObject.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = closedNeutralSprite;
+				GetComponent<SpriteRenderer>().sprite = closedNeutralSprite;
 			}
 			else if(isShielding)
 			{
 				isShielding = false;
-				(this.gameObject.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = openNeutralSprite;
+				GetComponent<SpriteRenderer>().sprite = openNeutralSprite;
 			}
 		}
 		
@@ -365,24 +365,24 @@ public Sprite sunbeam;
 			if(isPoking)
 			{
 				isPoking = false;
-				(this.gameObject.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = closedNeutralSprite;
+				GetComponent<SpriteRenderer>().sprite = closedNeutralSprite;
 			}
 			else if(isShielding)
 			{
 				isShielding = false;
-				(this.gameObject.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = openNeutralSprite;
+				GetComponent<SpriteRenderer>().sprite = openNeutralSprite;
 			}
 			else if(isHiding)
 			{
 				isHiding = false;
-				(this.gameObject.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = openNeutralSprite;
+				GetComponent<SpriteRenderer>().sprite = openNeutralSprite;
 			}
 		}
 		
 		if(Input.GetKeyUp(KeyCode.S) && isHiding)
 		{
 			isHiding = false;
-			(this.gameObject.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = openNeutralSprite;			
+			GetComponent<SpriteRenderer>().sprite = openNeutralSprite;			
 		}
 	}
 	

@@ -7,7 +7,7 @@ public class bigNimboidScript : MonoBehaviour
 	
 	public void Start ()
 	{
-		ps = GameObject.Find("player").GetComponent(typeof(playerscript)) as playerscript;
+		ps = GameObject.Find("player").GetComponent<playerscript>();
 	}
 	
 	public void Update ()

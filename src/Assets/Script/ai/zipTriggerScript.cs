@@ -7,7 +7,7 @@ public playerscript ps;
 
 	public void Start ()
 	{
-	ps = transform.parent.GetComponent(typeof(playerscript)) as playerscript;
+	ps = transform.parent.GetComponent<playerscript>();
 	}
 	
 	public void Update ()

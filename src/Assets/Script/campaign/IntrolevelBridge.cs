@@ -13,7 +13,7 @@ public Sprite button;
 	}
 		
 	public void ButtonPress (){
-		(gameObject.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = button;
+		GetComponent<SpriteRenderer>().sprite = button;
         Bridge2.SetActive(true);
 	    Destroy(Bridge1);
 	}

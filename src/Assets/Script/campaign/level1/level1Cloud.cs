@@ -15,6 +15,6 @@ public Sprite button;
 	public void ButtonPress (){
 		floodCloud.SetActive(true);
 		Destroy(gameObject);
-		(this.gameObject.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = button;	 
+		GetComponent<SpriteRenderer>().sprite = button;	 
 		 }
 }

@@ -18,6 +18,6 @@ public Sprite button;
 		floodWater.SetActive(true);
 		floodGround.SetActive(true);
 		Destroy(gameObject);
-		(gameObject.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = button;
+		GetComponent<SpriteRenderer>().sprite = button;
 	}
 }

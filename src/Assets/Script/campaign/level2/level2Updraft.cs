@@ -20,6 +20,6 @@ public static bool firstSwitch = true;
 			floodUpdraft.SetActive(true);
 		
 		Destroy(gameObject);
-		(this.gameObject.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = button;
+		GetComponent<SpriteRenderer>().sprite = button;
 	}
 }

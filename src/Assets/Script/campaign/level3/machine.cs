@@ -21,17 +21,17 @@ public class machine : MonoBehaviour
 	{
 		sunbeams = playerscript.sunbeamCounter;
 		if(object.Equals(sunbeams, 0))
-			(this.gameObject.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = machine_empty;
+			GetComponent<SpriteRenderer>().sprite = machine_empty;
 		else if(object.Equals(sunbeams, 1))
-			(this.gameObject.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = machine1;
+			GetComponent<SpriteRenderer>().sprite = machine1;
 		else if(object.Equals(sunbeams, 2))
-			(this.gameObject.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = machine2;
+			GetComponent<SpriteRenderer>().sprite = machine2;
 		else if(object.Equals(sunbeams, 3))
-			(this.gameObject.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = machine3;
+			GetComponent<SpriteRenderer>().sprite = machine3;
 		else if(object.Equals(sunbeams, 4))
-			(this.gameObject.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = machine4;
+			GetComponent<SpriteRenderer>().sprite = machine4;
 		else if(object.Equals(sunbeams, 5))
-			(this.gameObject.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = machine5;
+			GetComponent<SpriteRenderer>().sprite = machine5;
 	
 
 	
