@@ -4,7 +4,7 @@ using UnityEngine;
 public class UpdraftL3 : MonoBehaviour
 {
 	public GameObject updraft1;
-	public object sunbeam; 
+	public int sunbeams;
 
 
 	public void Start ()
@@ -14,8 +14,8 @@ public class UpdraftL3 : MonoBehaviour
 
 	public void Update ()
 	{
-		sunbeam = playerscript.sunbeamCounter;
-		if(object.Equals(sunbeam, 5))
+		sunbeams = playerscript.sunbeamCounter;
+		if(sunbeams == 5)
 		updraft1.SetActive(true);
 	}
 

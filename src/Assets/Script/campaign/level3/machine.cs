@@ -9,7 +9,7 @@ public class machine : MonoBehaviour
 	public Sprite machine3;
 	public Sprite machine4;
 	public Sprite machine5;
-	public object sunbeams;
+	public int sunbeams;
 	
 	
 	public void Start ()
@@ -20,17 +20,17 @@ public class machine : MonoBehaviour
 	public void Update ()
 	{
 		sunbeams = playerscript.sunbeamCounter;
-		if(object.Equals(sunbeams, 0))
+		if(sunbeams == 0)
 			GetComponent<SpriteRenderer>().sprite = machine_empty;
-		else if(object.Equals(sunbeams, 1))
+		else if(sunbeams == 1)
 			GetComponent<SpriteRenderer>().sprite = machine1;
-		else if(object.Equals(sunbeams, 2))
+		else if(sunbeams == 2)
 			GetComponent<SpriteRenderer>().sprite = machine2;
-		else if(object.Equals(sunbeams, 3))
+		else if(sunbeams == 3)
 			GetComponent<SpriteRenderer>().sprite = machine3;
-		else if(object.Equals(sunbeams, 4))
+		else if(sunbeams == 4)
 			GetComponent<SpriteRenderer>().sprite = machine4;
-		else if(object.Equals(sunbeams, 5))
+		else if(sunbeams == 5)
 			GetComponent<SpriteRenderer>().sprite = machine5;
 	
 
