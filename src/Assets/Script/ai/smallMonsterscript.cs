@@ -3,7 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public class smallMonsterscript : MonoBehaviour
 {
-	public double speed;
+	public float speed;
 	public bool direction = true;
 	public int range;
 	public int rangecounter = 0;
@@ -27,12 +27,12 @@ public class smallMonsterscript : MonoBehaviour
 		}
 		if(direction)
 		{
-			transform.Translate(new Vector2(-1,0)*(float)speed);
+			transform.Translate(new Vector2(-1,0)*speed);
 			rangecounter = rangecounter - 1;
 		}
 		if(!direction)
 		{
-			transform.Translate(new Vector2(1,0)*(float)speed);
+			transform.Translate(new Vector2(1,0)*speed);
 			rangecounter = rangecounter + 1;
 		}
 	}
