@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 [System.Serializable]
@@ -200,7 +199,6 @@ public Sprite sunbeam;
 	{
 		if(Input.GetKey(KeyCode.UpArrow) && grounded && !onWater)
 		{		
-			var jumpspeed = this.jumpspeed;
 			Vector2 v = GetComponent<Rigidbody2D>().velocity;
 			v.y = jumpspeed;
 			GetComponent<Rigidbody2D>().velocity = v;
