@@ -31,8 +31,8 @@ public class bigNimboidScript : MonoBehaviour
 			}
 			else if(xdif != 0)
 			{
-				var ls = new Vector2(1/xdif,0);
-				trig.GetComponent<Rigidbody2D>().AddForce(500 * ls);
+				var push = new Vector2(1/xdif,0);
+				trig.GetComponent<Rigidbody2D>().AddForce(500 * push);
 			}
 		}
 	}
